@@ -1,0 +1,15 @@
+namespace XmlExplorer
+{
+    using System.Windows.Forms;
+
+    partial class PictureViewer : AssetViewer
+    {
+        /// <summary>
+        /// Constructor 
+        /// </summary>
+        public PictureViewer()
+        {
+
+        }
+    }
+}

@@ -342,9 +342,9 @@ namespace XmlExplorer.asset
 			return (m_sError);
 		}
 
-		public int GetErrorLevel()
+		public AssetParameter.eErrorLevel GetErrorLevel()
 		{
-			return (m_iErrorLevel);
+			return ((AssetParameter.eErrorLevel)m_iErrorLevel);
 		}
 
 		public void ShowError(AssetParameter oParameter)
@@ -483,7 +483,7 @@ namespace XmlExplorer.asset
 
 		private void Asset_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
 		{
-			if (e.Data.GetDataPresent(typeof(XmlExplorer.gui.components.assetviewers.ContainerViewer)))
+			if (e.Data.GetDataPresent(typeof(global::XmlExplorer.gui.components.assetviewers.ContainerViewer)))
 			{
 				Asset oAsset = (Asset)e.Data.GetData(typeof(Asset));
 				// Backgrounds, containers and screens get no Move effect and cannot be dropped.
@@ -501,7 +501,7 @@ namespace XmlExplorer.asset
 
 		private void Asset_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
 		{
-			((XmlExplorer.gui.components.assetviewers.ContainerViewer)Parent).m_bIsDragging = false;
+			((global::XmlExplorer.gui.components.assetviewers.ContainerViewer)Parent).m_bIsDragging = false;
 			Asset oAsset = (Asset)e.Data.GetData(typeof(Asset));
 			// Drop coordinates arrive in screen space and are turned into the parent control's
 			// client space.

@@ -19,6 +19,15 @@ namespace XmlExplorer.asset
 			E_COLOR
 		}
 
+		/// <summary>
+		/// Level of a broken rule, as Asset.IsOk records it: 0 is severe, 1 a warning.
+		/// </summary>
+		public enum eErrorLevel
+		{
+			E_SEVERE,
+			E_WARNING
+		}
+
 		public string		sName = "";
 		public string		sValue = "";
 		public string		sType = "";

@@ -83,7 +83,7 @@ namespace XmlExplorer
                 sf.Alignment = StringAlignment.Center;
                 sf.LineAlignment = StringAlignment.Center;
 
-                DrawText(text, font, solidBrushBlack, rectf,sf);
+                mGraph.DrawString(text, font, solidBrushBlack, rectf,sf);
 
 
             }
@@ -109,7 +109,7 @@ namespace XmlExplorer
                 sf.Alignment = StringAlignment.Center;
                 sf.LineAlignment = StringAlignment.Center;
 
-                DrawText(text, font, solidBrushBlack, rectf, sf);
+                mGraph.DrawString(text, font, solidBrushBlack, rectf, sf);
             }
             else if (oAsset.sType == "TextLabelInstance")
             {  
@@ -128,7 +128,7 @@ namespace XmlExplorer
                 for (int i = 1; i <= count; i++)
                 {
                     text = oAsset.GetParameter("string_"+i).sValue+"\n";
-                    DrawText(text, font, solidBrushBlack, rectf, sf);
+                    mGraph.DrawString(text, font, solidBrushBlack, rectf, sf);
                 }
             }
 

@@ -9,7 +9,7 @@ namespace XmlExplorer
         /// </summary>
         public PictureViewer()
         {
-
+            InitializeComponent();
         }
     }
 }

@@ -159,11 +159,19 @@ namespace XmlExplorer
         /// </summary>
         private void ApplyChanges()
         {
-           
+            // A refused value changes nothing: the list shows the old value again.
+            AssetParameter oParam = m_oAsset.GetParameter(m_sSelectedParamName);
+            if (checkValue(m_oListViewItem.SubItems[m_iSelectedSubItem].Text, oParam.eType))
+            {
+                m_oListViewItem.SubItems[m_iSelectedSubItem].Text = oParam.sValue;
+                return;
+            }
 
             // Pushes the old value before it is overwritten, so Undo can restore it. Each Leave of
-            // the combo pushes an entry, even if the text did not change.
-            Do(m_oAsset.GetParameter(m_sSelectedParamName).sValue);
+            // the combo pushes an entry, even if the text did not change. An editor in creation
+            // mode keeps no undo entries.
+            if (!m_bCreationMode)
+                Do(m_oAsset.GetParameter(m_sSelectedParamName).sValue);
             m_oAsset.GetParameter(m_sSelectedParamName).sValue = m_oListViewItem.SubItems[m_iSelectedSubItem].Text;
         }
 

@@ -132,12 +132,15 @@ namespace XmlExplorer
             if (e.KeyChar == '\r')
             {
                 m_oComboEdit.Hide();
+                // Mono raises Leave only once the focus moves on.
+                lvParameters.Focus();
             }
             if (e.KeyChar == (char)Keys.Escape)
             {
                 // Escape puts back the text still shown in the list before hiding.
                 m_oComboEdit.Text = m_oListViewItem.SubItems[m_iSelectedSubItem].Text;
                 m_oComboEdit.Hide();
+                lvParameters.Focus();
             }
         }
 
@@ -292,6 +295,10 @@ namespace XmlExplorer
                 m_oComboEdit.Size = new System.Drawing.Size(xHigher - xLower, m_oListViewItem.Bounds.Bottom - m_oListViewItem.Bounds.Top + 5);
                 m_oComboEdit.Location = new System.Drawing.Point(xLower, m_oListViewItem.Bounds.Y);
                 m_oComboEdit.Show();
+                // Mono stacks a combo that was hidden when the list was created under the list's
+                // own item area; adding it again once shown puts it on top.
+                lvParameters.Controls.Remove(m_oComboEdit);
+                lvParameters.Controls.Add(m_oComboEdit);
                 m_oComboEdit.Focus();
             }
         }

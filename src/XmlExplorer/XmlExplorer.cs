@@ -203,9 +203,11 @@ namespace XmlExplorer
             if (oSelectedAsset == null)
                 return;
 
+            TreeNode oNode = treeViewXml.SelectedNode;
             oSelectedAsset.oAssetSet.RemoveAsset(oSelectedAsset);
             panelPreview.Controls.Clear();
-            RefreshTree();
+            treeViewXml.SelectedNode = oNode.Parent;
+            oNode.Remove();
         }
 
         private void viewDependenciesToolStripMenuItem_Click(object sender, EventArgs e)

@@ -143,10 +143,13 @@ namespace XmlExplorer
             OpenFileDialog oDialog = new OpenFileDialog();
             oDialog.Filter = "XML files (*.xml)|*.xml|All files (*.*)|*.*";
             oDialog.Multiselect = true;
-            if (oDialog.ShowDialog(this) != DialogResult.OK)
-                return;
+            if (oDialog.ShowDialog(this) == DialogResult.OK)
+                OpenFiles(oDialog.FileNames);
+        }
 
-            foreach (string sFileName in oDialog.FileNames)
+        public void OpenFiles(string[] sFileNames)
+        {
+            foreach (string sFileName in sFileNames)
             {
                 AssetManager.getInstance().LoadAssetSet(sFileName);
             }

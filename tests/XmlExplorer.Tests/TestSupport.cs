@@ -168,6 +168,7 @@ static class TestSupport
     {
         List<string> oMessages = new List<string>();
         Queue<Action<Form>> oQueue = new Queue<Action<Form>>(oSteps);
+        bool bPending = false;
         System.Windows.Forms.Timer oTimer = new System.Windows.Forms.Timer();
         oTimer.Interval = 50;
         oTimer.Tick += delegate
@@ -181,10 +182,13 @@ static class TestSupport
                 oMessages.Add((string)oText.GetValue(oTop));
                 oTop.Close();
             }
-            else if (oQueue.Count > 0)
-                oQueue.Dequeue()(oTop);
-            else
-                oTop.Close();
+            else if (!bPending)
+            {
+                // Posted, so that the timer goes on ticking in the modal loops the step opens.
+                bPending = true;
+                Action<Form> oStep = oQueue.Count > 0 ? oQueue.Dequeue() : (oForm => oForm.Close());
+                oTop.BeginInvoke((Action)(() => { bPending = false; oStep(oTop); }));
+            }
         };
         oTimer.Start();
         try

@@ -31,12 +31,11 @@ namespace XmlExplorer
             m_oPictureViewer.Dock = DockStyle.Fill;
         }
 
+        /// <summary>
+        /// The window that the start created, which the editors and viewers report to.
+        /// </summary>
         public static XmlExplorer GetInstance()
         {
-            if (m_oInstance == null)
-            {
-                m_oInstance = new XmlExplorer();
-            }
             return m_oInstance;
         }
 

@@ -41,6 +41,7 @@ namespace XmlExplorer
         }
         public void SetAsset(Asset oAsset)
         {
+            PictureBox.BackgroundImage = null;
             if (oAsset.sType == "TextureAsset")
             {
                 AssetParameter oParam = oAsset.GetParameter("file");

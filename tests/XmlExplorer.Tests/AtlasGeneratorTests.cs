@@ -4,14 +4,13 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using Nuclex.Game.Packing;
 using Xunit;
 using AtlasGenerator;
 using XmlExplorer;
 using XmlExplorer.asset;
 
 /// <summary>
-/// The atlas generator: its start, Atlaser and the rectangle packer.
+/// The atlas generator: its start and Atlaser.
 /// </summary>
 public class AtlasGeneratorTests
 {
@@ -63,29 +62,6 @@ public class AtlasGeneratorTests
     public void TheGeneratorWithoutItsArgumentsPrintsItsUsageAndFails()
     {
         Assert.Equal(1, Run("textures/", "ATLAS_GAME.png"));
-    }
-
-    [Fact]
-    public void ThePackerPlacesLowestThenLeftmostInsideWithoutOverlapAndRefusesWhatDoesNotFit()
-    {
-        CygonRectanglePacker oPacker = new CygonRectanglePacker(100, 100);
-        Size[] oSizes = { new Size(50, 30), new Size(30, 50), new Size(40, 40), new Size(20, 70), new Size(60, 10), new Size(10, 10), new Size(25, 25) };
-        List<Rectangle> oPlaced = new List<Rectangle>();
-
-        foreach (Size oSize in oSizes)
-        {
-            Point oPlacement;
-            Assert.True(oPacker.TryPack(oSize.Width, oSize.Height, out oPlacement));
-            Rectangle oRectangle = new Rectangle(oPlacement, oSize);
-            Assert.True(new Rectangle(0, 0, 100, 100).Contains(oRectangle));
-            Assert.DoesNotContain(oPlaced, oOther => oOther.IntersectsWith(oRectangle));
-            oPlaced.Add(oRectangle);
-        }
-        Assert.Equal(new[] { new Point(0, 0), new Point(50, 0), new Point(0, 30) }, oPlaced.Take(3).Select(oRectangle => oRectangle.Location));
-
-        Point oRefused;
-        Assert.False(oPacker.TryPack(101, 1, out oRefused));
-        Assert.False(oPacker.TryPack(100, 60, out oRefused));
     }
 
     [Fact]

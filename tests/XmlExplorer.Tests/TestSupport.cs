@@ -28,7 +28,7 @@ static class TestSupport
         AssetManager.getInstance().GetAssetSets().Clear();
     }
 
-    static string P(string sName, string sType, string sValue)
+    public static string P(string sName, string sType, string sValue)
     {
         string[] sParts = sValue.Split(';');
         string sAttributes = "value=\"" + sValue + "\"";
@@ -40,7 +40,7 @@ static class TestSupport
         return "<parameter name=\"" + sName + "\" type=\"" + sType + "\" " + sAttributes + "/>";
     }
 
-    static string A(string sType, string sName, params string[] sParameters)
+    public static string A(string sType, string sName, params string[] sParameters)
     {
         return "<asset><type_infos>" + P("type", "string", sType) + "</type_infos><object_infos>" + P("object_name", "string", sName)
             + P("object_id", "uint32", "0") + "</object_infos><parameters>" + string.Concat(sParameters) + "</parameters></asset>\n";

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -43,7 +44,26 @@ public class ViewerTests
 
         TestSupport.Select(oWindow, "LBL_TITLE");
         Assert.True(Has((Bitmap)oBox.Image, oColor => oColor.A > 0));
+        Bitmap oLabel = Shown(oBox);
+
+        // a background shows its front picture over its back one, and nothing of it stays behind the next preview
+        string sBackground = Path.Combine(Path.GetDirectoryName(AssetManager.getInstance().GetAssetSets()[0].sFileName), "back.xml");
+        File.WriteAllText(sBackground, "<assets><version major=\"1\" minor=\"0\"/>" + TestSupport.A("BackgroundInstance", "BG_MENU",
+            TestSupport.P("picture_front_id", "string", "PIC_RED"), TestSupport.P("picture_back_id", "string", "PIC_YELLOW")) + "</assets>");
+        oWindow.OpenFiles(new string[] { sBackground });
+        TestSupport.Select(oWindow, "BG_MENU");
+        Assert.Equal(Color.Red.ToArgb(), ((Bitmap)oBox.Image).GetPixel(5, 5).ToArgb());
+        Assert.Equal(Color.Yellow.ToArgb(), ((Bitmap)oBox.BackgroundImage).GetPixel(5, 5).ToArgb());
+        TestSupport.Select(oWindow, "LBL_TITLE");
+        Assert.Equal(oLabel.GetPixel(5, 5), Shown(oBox).GetPixel(5, 5));
         oWindow.Close();
+    }
+
+    static Bitmap Shown(Control oControl)
+    {
+        Bitmap oShown = new Bitmap(oControl.Width, oControl.Height);
+        oControl.DrawToBitmap(oShown, new Rectangle(0, 0, oControl.Width, oControl.Height));
+        return oShown;
     }
 
     [Fact]

@@ -38,6 +38,12 @@ namespace XmlExplorer {
 			this.Height = m_oScreenSize.Height;
 			this.Dock = DockStyle.None;
 
+			// The previous preview's bitmap and Graphics are released before new ones are made.
+			if (m_oGraphics != null)
+				m_oGraphics.Dispose();
+			if (this.BackgroundImage != null)
+				this.BackgroundImage.Dispose();
+
 			//Needed for landscape textures:
 			this.BackgroundImage = new Bitmap(this.Width, this.Height);
 			// All later drawing goes through this Graphics, so DrawBorders, DrawText and
@@ -120,7 +126,9 @@ namespace XmlExplorer {
 				Bitmap fullpicture = new Bitmap(FileSystem.Instance.GetFileName(textureAsset.GetParameter("file").sValue));
 				// u, v, width and height are fractions of the full image. Example: u 0.25 on a 512
 				// px wide image starts the crop at x 128, and width 0.5 takes 256 px.
-				return CropBitmap(fullpicture, (int)(u*fullpicture.Width), (int)(v*fullpicture.Height), (int)(width*fullpicture.Width), (int)(height*fullpicture.Height));
+				Bitmap cropped = CropBitmap(fullpicture, (int)(u*fullpicture.Width), (int)(v*fullpicture.Height), (int)(width*fullpicture.Width), (int)(height*fullpicture.Height));
+				fullpicture.Dispose();
+				return cropped;
 			} else
 				return null;
         }
@@ -146,8 +154,9 @@ namespace XmlExplorer {
 		}
 
 		public void DrawBorders(Asset oAsset) {
-			Pen semiTransPen = new Pen(new SolidBrush(Color.FromArgb(127, 0, 0, 255)));
+			Pen semiTransPen = new Pen(Color.FromArgb(127, 0, 0, 255));
 			m_oGraphics.DrawRectangle(semiTransPen, oAsset.Location.X, oAsset.Location.Y, oAsset.Width, oAsset.Height);
+			semiTransPen.Dispose();
 		}
 
 		public void DrawText(string sButtonText, Font drawFont, Brush drawBrush, RectangleF oTextPosition, StringFormat drawFormat) {

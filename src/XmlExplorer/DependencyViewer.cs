@@ -79,6 +79,7 @@ namespace XmlExplorer
             oDependencyViewer.SetAsset(m_oSelectedAsset);
             // Modal, so each nested view blocks its parent until it is closed.
             oDependencyViewer.ShowDialog();
+            oDependencyViewer.Dispose();
         }
     }
 }

@@ -14,11 +14,11 @@ namespace XmlExplorer
         private Image m_oImage = null;
         private PictureBox PictureBox;
 
-        public void Dispose()
+        protected override void Dispose(bool disposing)
         {
-            if (m_oImage != null)
+            if (disposing && m_oImage != null)
                 m_oImage.Dispose();
-            GC.SuppressFinalize(this);
+            base.Dispose(disposing);
         }
 
         public void InitializeComponent()
@@ -85,6 +85,10 @@ namespace XmlExplorer
                 sf.LineAlignment = StringAlignment.Center;
 
                 mGraph.DrawString(text, font, solidBrushBlack, rectf,sf);
+                mGraph.Dispose();
+                font.Dispose();
+                solidBrushBlack.Dispose();
+                sf.Dispose();
 
 
             }
@@ -111,6 +115,10 @@ namespace XmlExplorer
                 sf.LineAlignment = StringAlignment.Center;
 
                 mGraph.DrawString(text, font, solidBrushBlack, rectf, sf);
+                mGraph.Dispose();
+                font.Dispose();
+                solidBrushBlack.Dispose();
+                sf.Dispose();
             }
             else if (oAsset.sType == "TextLabelInstance")
             {  
@@ -128,9 +136,13 @@ namespace XmlExplorer
                 
                 for (int i = 1; i <= count; i++)
                 {
-                    text = oAsset.GetParameter("string_"+i).sValue+"\n";
-                    mGraph.DrawString(text, font, solidBrushBlack, rectf, sf);
+                    text += oAsset.GetParameter("string_"+i).sValue+"\n";
                 }
+                mGraph.DrawString(text, font, solidBrushBlack, rectf, sf);
+                mGraph.Dispose();
+                font.Dispose();
+                solidBrushBlack.Dispose();
+                sf.Dispose();
             }
 
             

@@ -221,6 +221,7 @@ namespace XmlExplorer
             DependencyViewer oDependencyViewer = new DependencyViewer();
             oDependencyViewer.SetAsset(oSelectedAsset);
             oDependencyViewer.ShowDialog(this);
+            oDependencyViewer.Dispose();
         }
     }
 }

@@ -48,6 +48,13 @@ public class ExplorerTests
         Assert.Equal("0 ; 0 ; 0 ; 1", AssetManager.getInstance().FindAsset("LBL_TITLE").GetParameter("label_color").sValue);
         Assert.Equal("int32", AssetManager.getInstance().FindAsset("ATLAS_TEST_ASSET").GetParameter("pool_allocator_group").sType);
         Assert.Equal(Path.Combine(Path.GetDirectoryName(sFileName), "atlas.png"), FileSystem.Instance.GetFileName("atlas.png"));
+
+        // under a culture that reads ',' as a thousands separator the values keep their fractions
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+        Assert.Equal(new float[] { 0.1f, 0.6f }, oPicture.GetParameter("picture_position").ToVector());
+        Assert.Equal(Color.FromArgb(255, 127, 0, 255), new AssetParameter("c", "127.5 ; 0 ; 255", "vector3").ToColor());
+        Assert.Equal(new Size(128, 128), oPicture.GetTexture("PIC_RED").Size);
+        TestSupport.Reset();
     }
 
     [Fact]

@@ -42,9 +42,17 @@ public class ViewerTests
         Assert.Equal(Color.Yellow.ToArgb(), oImage.GetPixel(0, 127).ToArgb());
         Assert.True(Has(oImage, oColor => oColor.R < 100 && oColor.A > 0));
 
-        TestSupport.Select(oWindow, "LBL_TITLE");
+        Asset oLabelAsset = TestSupport.Select(oWindow, "LBL_TITLE");
         Assert.True(Has((Bitmap)oBox.Image, oColor => oColor.A > 0));
         Bitmap oLabel = Shown(oBox);
+
+        // a second string goes on a line of its own, under the first
+        int iOneLine = InkHeight((Bitmap)oBox.Image);
+        oLabelAsset.GetParameter("string_count").sValue = "2";
+        oLabelAsset.AddParameter(new AssetParameter("string_2", "Main menu", "string"));
+        TestSupport.Select(oWindow, "FONT_MAIN");
+        TestSupport.Select(oWindow, "LBL_TITLE");
+        Assert.True(InkHeight((Bitmap)oBox.Image) > 1.5 * iOneLine);
 
         // a background shows its front picture over its back one, and nothing of it stays behind the next preview
         string sBackground = Path.Combine(Path.GetDirectoryName(AssetManager.getInstance().GetAssetSets()[0].sFileName), "back.xml");
@@ -57,6 +65,19 @@ public class ViewerTests
         TestSupport.Select(oWindow, "LBL_TITLE");
         Assert.Equal(oLabel.GetPixel(5, 5), Shown(oBox).GetPixel(5, 5));
         oWindow.Close();
+    }
+
+    static int InkHeight(Bitmap oBitmap)
+    {
+        int iTop = -1, iBottom = -1;
+        for (int y = 0; y < oBitmap.Height; ++y)
+            for (int x = 0; x < oBitmap.Width; ++x)
+                if (oBitmap.GetPixel(x, y).R < 100 && oBitmap.GetPixel(x, y).A > 0)
+                {
+                    iTop = iTop < 0 ? y : iTop;
+                    iBottom = y;
+                }
+        return iBottom - iTop;
     }
 
     static Bitmap Shown(Control oControl)
@@ -93,6 +114,14 @@ public class ViewerTests
         Assert.Equal(new Rectangle(64, 96, 128, 96), oFind("PI_RED").Bounds);
         Assert.Equal(Color.Red.ToArgb(), ((Bitmap)oViewer.BackgroundImage).GetPixel(100, 150).ToArgb());
         Assert.Equal(new Point(192, 24), oFind("LBL_TITLE").Location);
+
+        // a label's second string goes on a line of its own
+        Func<int> oLabelInk = () => InkHeight(((Bitmap)oViewer.BackgroundImage).Clone(oFind("LBL_TITLE").Bounds, System.Drawing.Imaging.PixelFormat.Format32bppArgb));
+        int iOneLine = oLabelInk();
+        oFind("LBL_TITLE").GetParameter("string_count").sValue = "2";
+        oFind("LBL_TITLE").AddParameter(new AssetParameter("string_2", "Main menu", "string"));
+        oViewer.ReDraw();
+        Assert.True(oLabelInk() > 1.5 * iOneLine);
 
         oWindow.checkBox_ShowBorders.Checked = true;
         Assert.NotEqual(Color.Red.ToArgb(), ((Bitmap)oViewer.BackgroundImage).GetPixel(100, 96).ToArgb());
@@ -133,11 +162,20 @@ public class ViewerTests
     public void NestedContainersUseFractionsOfTheirParentWithoutTheBottomFlip()
     {
         global::XmlExplorer.XmlExplorer oWindow = TestSupport.OpenWindow();
+        Asset oButton = new Asset();
+        oButton.sType = "EventSenderButton";
+        oButton.AddParameter(new AssetParameter("button_position", "0.1 ; 0.1", "vector2"));
+        oButton.AddParameter(new AssetParameter("button_size", "0.5 ; 0.5", "vector2"));
+        oButton.AddParameter(new AssetParameter("button_up_pic_id", "PIC_YELLOW", "string"));
+        oButton.AddParameter(new AssetParameter("button_text", "Go", "string"));
+        AssetManager.getInstance().FindAsset("CONT_BOX").AddChild(oButton);
         TestSupport.Select(oWindow, "SCREEN_MAIN");
 
         Assert.Equal(new Rectangle(320, 240, 320, 240), AssetManager.getInstance().FindAsset("CONT_BOX").Bounds);
         // x 0.1 of 320 plus the container's x; y 0.1 of 240 less its y, flipped inside its height
         Assert.Equal(new Rectangle(352, 336, 160, 120), AssetManager.getInstance().FindAsset("PI_IN_BOX").Bounds);
+        // an event button in the container is placed the same way
+        Assert.Equal(new Rectangle(352, 336, 160, 120), oButton.Bounds);
         oWindow.Close();
     }
 

@@ -72,13 +72,12 @@ namespace XmlExplorer.asset
 				return (null);
 			
 			AssetParameter oFile = oPictureAsset.GetParameter("file");
-			// Values are stored with '.' and parsed with the current culture after swapping to
-			// ',', so this parse only succeeds under a culture whose decimal separator is ','. A
-			// missing u, v, width or height parameter throws here.
-			float u = float.Parse(oPictureAsset.GetParameter("u").sValue.Replace(".", ","));
-			float v = float.Parse(oPictureAsset.GetParameter("v").sValue.Replace(".", ","));
-			float width = float.Parse(oPictureAsset.GetParameter("width").sValue.Replace(".", ","));
-			float height = float.Parse(oPictureAsset.GetParameter("height").sValue.Replace(".", ","));
+			// Values are stored with '.' and parsed with fr-FR after swapping to ',', whatever the
+			// current culture. A missing u, v, width or height parameter throws here.
+			float u = float.Parse(oPictureAsset.GetParameter("u").sValue.Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
+			float v = float.Parse(oPictureAsset.GetParameter("v").sValue.Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
+			float width = float.Parse(oPictureAsset.GetParameter("width").sValue.Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
+			float height = float.Parse(oPictureAsset.GetParameter("height").sValue.Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
 
 			Asset oCurrentAsset = null;
 			// The break leaves only the inner loop, so the search goes on through later sets and
@@ -102,7 +101,9 @@ namespace XmlExplorer.asset
 				Bitmap srcBm = new Bitmap(FileSystem.Instance.GetFileName(oCurrentAsset.GetParameter("file").sValue), true);
 				// u, v, width and height are fractions of the atlas size: u 0.25 on a 512-wide
 				// atlas gives x 128.
-				return CropBitmap(srcBm, (int)(u * srcBm.Width), (int)(v * srcBm.Height), (int)(width * srcBm.Width), (int)(height * srcBm.Height));
+				Bitmap cropped = CropBitmap(srcBm, (int)(u * srcBm.Width), (int)(v * srcBm.Height), (int)(width * srcBm.Width), (int)(height * srcBm.Height));
+				srcBm.Dispose();
+				return cropped;
 			}
 
 			return null;
@@ -366,10 +367,11 @@ namespace XmlExplorer.asset
 				AssetParameter oFileName = GetParameter("file");
 				if (oFileName.sValue != "")
 				{
-					// The image is loaded from disk on each call and its file stays locked until
-					// the Image is disposed.
+					// The image is loaded from disk on each call and disposed once measured, which
+					// releases its file.
 					Image image = Image.FromFile(FileSystem.Instance.GetFileName(oFileName.sValue));
 					long fBytes = image.Size.Height * image.Size.Width * 4;
+					image.Dispose();
 					return (fBytes);
 				}
 			}
@@ -384,6 +386,7 @@ namespace XmlExplorer.asset
 				{
 					Image image = Image.FromFile(FileSystem.Instance.GetFileName(oFileName.sValue));
 					long fBytes = image.Size.Height * image.Size.Width * 4;
+					image.Dispose();
 					return (fBytes);
 				}
 			}
@@ -483,7 +486,7 @@ namespace XmlExplorer.asset
 
 		private void Asset_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
 		{
-			if (e.Data.GetDataPresent(typeof(global::XmlExplorer.gui.components.assetviewers.ContainerViewer)))
+			if (e.Data.GetDataPresent(typeof(Asset)))
 			{
 				Asset oAsset = (Asset)e.Data.GetData(typeof(Asset));
 				// Backgrounds, containers and screens get no Move effect and cannot be dropped.

@@ -97,25 +97,25 @@ namespace XmlExplorer.asset
 			if (eType == eParamType.E_VECTOR2 && xyzw.Length == 2)
 			{
 				float[] vector = new float[2];
-				vector[0] = float.Parse(xyzw[0].Replace(".", ","));
-				vector[1] = float.Parse(xyzw[1].Replace(".", ","));
+				vector[0] = float.Parse(xyzw[0].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
+				vector[1] = float.Parse(xyzw[1].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
 				return vector;
 			}
 			else if (eType == eParamType.E_VECTOR3 && xyzw.Length == 3)
 			{
 				float[] vector = new float[3];
-				vector[0] = float.Parse(xyzw[0].Replace(".", ","));
-				vector[1] = float.Parse(xyzw[1].Replace(".", ","));
-				vector[2] = float.Parse(xyzw[2].Replace(".", ","));
+				vector[0] = float.Parse(xyzw[0].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
+				vector[1] = float.Parse(xyzw[1].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
+				vector[2] = float.Parse(xyzw[2].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
 				return vector;
 			}
 			else if (eType == eParamType.E_VECTOR4 && xyzw.Length == 4)
 			{
 				float[] vector = new float[4];
-				vector[0] = float.Parse(xyzw[0].Replace(".", ","));
-				vector[1] = float.Parse(xyzw[1].Replace(".", ","));
-				vector[2] = float.Parse(xyzw[2].Replace(".", ","));
-				vector[3] = float.Parse(xyzw[3].Replace(".", ","));
+				vector[0] = float.Parse(xyzw[0].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
+				vector[1] = float.Parse(xyzw[1].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
+				vector[2] = float.Parse(xyzw[2].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
+				vector[3] = float.Parse(xyzw[3].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
 				return vector;
 			}
 			return null;
@@ -147,9 +147,9 @@ namespace XmlExplorer.asset
 			else if (sType == "vector3" && xyzw.Length == 3)
 			{
 				float[] vector = new float[3];
-				vector[0] = float.Parse(xyzw[0].Replace(".", ","));
-				vector[1] = float.Parse(xyzw[1].Replace(".", ","));
-				vector[2] = float.Parse(xyzw[2].Replace(".", ","));
+				vector[0] = float.Parse(xyzw[0].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
+				vector[1] = float.Parse(xyzw[1].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
+				vector[2] = float.Parse(xyzw[2].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
 				int R = (int)(vector[0]);
 				int G = (int)(vector[1]);
 				int B = (int)(vector[2]);
@@ -159,10 +159,10 @@ namespace XmlExplorer.asset
 			else if (sType == "vector4" && xyzw.Length == 4)
 			{
 				float[] vector = new float[4];
-				vector[0] = float.Parse(xyzw[0].Replace(".", ","));
-				vector[1] = float.Parse(xyzw[1].Replace(".", ","));
-				vector[2] = float.Parse(xyzw[2].Replace(".", ","));
-				vector[3] = float.Parse(xyzw[3].Replace(".", ","));
+				vector[0] = float.Parse(xyzw[0].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
+				vector[1] = float.Parse(xyzw[1].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
+				vector[2] = float.Parse(xyzw[2].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
+				vector[3] = float.Parse(xyzw[3].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
 				int R = (int)(vector[0]);
 				int G = (int)(vector[1]);
 				int B = (int)(vector[2]);

@@ -22,163 +22,167 @@ namespace XmlExplorer.asset
             }
 
             Stream oStream = File.Open(sFileName, FileMode.Create);
-
-            WriteString("assets", oStream);
-
-            new BinaryWriter(oStream).Write((short)1);
-
-            new BinaryWriter(oStream).Write((short)0);
-
-            foreach (Asset oAsset in oAssetSet.GetAssets())
+            try
             {
-                WriteString(oAsset.sType, oStream);
-                WriteString(oAsset.sName, oStream);
+                WriteString("assets", oStream);
 
-                WriteInteger(0, oStream);
+                new BinaryWriter(oStream).Write((short)1);
 
-                foreach (AssetParameter oParameter in oAsset.GetParameters())
+                new BinaryWriter(oStream).Write((short)0);
+
+                foreach (Asset oAsset in oAssetSet.GetAssets())
                 {
-                    // Writers are never disposed, because disposing one would close oStream. Each
-                    // write goes straight to the stream in little-endian order.
-                    BinaryWriter writer = new BinaryWriter(oStream);
+                    WriteString(oAsset.sType, oStream);
+                    WriteString(oAsset.sName, oStream);
 
-                    if (oParameter.sType == "uint8")
+                    WriteInteger(0, oStream);
+
+                    foreach (AssetParameter oParameter in oAsset.GetParameters())
                     {
-                        // A value that fails to parse or is out of range throws here, leaving a
-                        // partly written file.
-                        byte uint8TmpValue = byte.Parse(oParameter.sValue);
-                        writer.Write(uint8TmpValue);
+                        // Writers are never disposed, because disposing one would close oStream. Each
+                        // write goes straight to the stream in little-endian order.
+                        BinaryWriter writer = new BinaryWriter(oStream);
 
-                        continue;
-                    }
-
-                    if (oParameter.sType == "uint32")
-                    {
-                        uint uint32TmpValue = uint.Parse(oParameter.sValue);
-                        writer.Write(uint32TmpValue);
-
-                        continue;
-                    }
-
-                    if (oParameter.sType == "int32")
-                    {
-                        int int32TmpValue = int.Parse(oParameter.sValue);
-                        writer.Write(int32TmpValue);
-
-                        continue;
-                    }
-
-                    if (oParameter.sType == "int16")
-                    {
-                        short int16TmpValue = short.Parse(oParameter.sValue);
-                        writer.Write(int16TmpValue);
-
-                        continue;
-                    }
-
-                    if (oParameter.sType == "float32")
-                    {
-                        // Accepts a comma as the decimal mark, so "1,5" and "1.5" both give 1.5
-                        // whatever the current culture.
-                        float float32TmpValue = float.Parse(oParameter.sValue.Replace(",", "."), CultureInfo.InvariantCulture);
-                        writer.Write(float32TmpValue);
-
-                        continue;
-                    }
-
-                    if (oParameter.sType == "bool")
-                    {
-                        // Only "1" or "true" in any case gives true. Anything else, including an
-                        // empty string, gives false. Either way one byte is written.
-                        if (oParameter.sValue == "1" || oParameter.sValue.ToUpper() == "TRUE")
+                        if (oParameter.sType == "uint8")
                         {
-                            writer.Write(true);
-                        }
-                        else
-                        {
-                            writer.Write(false);
+                            // A value that fails to parse or is out of range throws here, leaving a
+                            // partly written file.
+                            byte uint8TmpValue = byte.Parse(oParameter.sValue);
+                            writer.Write(uint8TmpValue);
+
+                            continue;
                         }
 
-                        continue;
-                    }
-
-                    if (oParameter.sType == "string")
-                    {
-                        // The length is the character count, followed by one byte per character
-                        // from the system ANSI code page. For example, "abc" becomes 03 00 00 00
-                        // 61 62 63.
-                        int stringLength = oParameter.sValue.Length;
-                        writer.Write(stringLength);
-
-                        for (int i = 0; i < stringLength; i++)
+                        if (oParameter.sType == "uint32")
                         {
-                            byte byteTmpValue = System.Text.Encoding.Default.GetBytes(oParameter.sValue)[i];
-                            writer.Write(byteTmpValue);
+                            uint uint32TmpValue = uint.Parse(oParameter.sValue);
+                            writer.Write(uint32TmpValue);
+
+                            continue;
                         }
 
-                        continue;
-                    }
+                        if (oParameter.sType == "int32")
+                        {
+                            int int32TmpValue = int.Parse(oParameter.sValue);
+                            writer.Write(int32TmpValue);
 
-                    if (oParameter.sType == "vector2")
-                    {
-                        // Components are written as 4-byte floats in index order.
-                        float value1 = oParameter.ToVector()[0];
-                        float value2 = oParameter.ToVector()[1];
+                            continue;
+                        }
 
-                        writer.Write(value1);
-                        writer.Write(value2);
+                        if (oParameter.sType == "int16")
+                        {
+                            short int16TmpValue = short.Parse(oParameter.sValue);
+                            writer.Write(int16TmpValue);
 
-                        continue;
-                    }
+                            continue;
+                        }
 
-                    if (oParameter.sType == "vector3")
-                    {
-                        float value1 = oParameter.ToVector()[0];
-                        float value2 = oParameter.ToVector()[1];
-                        float value3 = oParameter.ToVector()[2];
+                        if (oParameter.sType == "float32")
+                        {
+                            // Accepts a comma as the decimal mark, so "1,5" and "1.5" both give 1.5
+                            // whatever the current culture.
+                            float float32TmpValue = float.Parse(oParameter.sValue.Replace(",", "."), CultureInfo.InvariantCulture);
+                            writer.Write(float32TmpValue);
 
-                        writer.Write(value1);
-                        writer.Write(value2);
-                        writer.Write(value3);
+                            continue;
+                        }
 
-                        continue;
-                    }
+                        if (oParameter.sType == "bool")
+                        {
+                            // Only "1" or "true" in any case gives true. Anything else, including an
+                            // empty string, gives false. Either way one byte is written.
+                            if (oParameter.sValue == "1" || oParameter.sValue.ToUpper() == "TRUE")
+                            {
+                                writer.Write(true);
+                            }
+                            else
+                            {
+                                writer.Write(false);
+                            }
 
-                    if (oParameter.sType == "vector4")
-                    {
-                        float value1 = oParameter.ToVector()[0];
-                        float value2 = oParameter.ToVector()[1];
-                        float value3 = oParameter.ToVector()[2];
-                        float value4 = oParameter.ToVector()[3];
+                            continue;
+                        }
 
-                        writer.Write(value1);
-                        writer.Write(value2);
-                        writer.Write(value3);
-                        writer.Write(value4);
+                        if (oParameter.sType == "string")
+                        {
+                            // The length is the character count, followed by one byte per character
+                            // from the system ANSI code page. For example, "abc" becomes 03 00 00 00
+                            // 61 62 63.
+                            int stringLength = oParameter.sValue.Length;
+                            writer.Write(stringLength);
 
-                        continue;
-                    }
+                            for (int i = 0; i < stringLength; i++)
+                            {
+                                byte byteTmpValue = System.Text.Encoding.Default.GetBytes(oParameter.sValue)[i];
+                                writer.Write(byteTmpValue);
+                            }
 
-                    if (oParameter.sType == "color")
-                    {
+                            continue;
+                        }
 
-                        // A color takes four bytes in R, G, B, A order.
-                        byte R = oParameter.ToColor().R;
-                        byte G = oParameter.ToColor().G;
-                        byte B = oParameter.ToColor().B;
-                        byte A = oParameter.ToColor().A;
+                        if (oParameter.sType == "vector2")
+                        {
+                            // Components are written as 4-byte floats in index order.
+                            float value1 = oParameter.ToVector()[0];
+                            float value2 = oParameter.ToVector()[1];
 
-                        writer.Write(R);
-                        writer.Write(G);
-                        writer.Write(B);
-                        writer.Write(A);
+                            writer.Write(value1);
+                            writer.Write(value2);
 
-                        continue;
+                            continue;
+                        }
+
+                        if (oParameter.sType == "vector3")
+                        {
+                            float value1 = oParameter.ToVector()[0];
+                            float value2 = oParameter.ToVector()[1];
+                            float value3 = oParameter.ToVector()[2];
+
+                            writer.Write(value1);
+                            writer.Write(value2);
+                            writer.Write(value3);
+
+                            continue;
+                        }
+
+                        if (oParameter.sType == "vector4")
+                        {
+                            float value1 = oParameter.ToVector()[0];
+                            float value2 = oParameter.ToVector()[1];
+                            float value3 = oParameter.ToVector()[2];
+                            float value4 = oParameter.ToVector()[3];
+
+                            writer.Write(value1);
+                            writer.Write(value2);
+                            writer.Write(value3);
+                            writer.Write(value4);
+
+                            continue;
+                        }
+
+                        if (oParameter.sType == "color")
+                        {
+
+                            // A color takes four bytes in R, G, B, A order.
+                            byte R = oParameter.ToColor().R;
+                            byte G = oParameter.ToColor().G;
+                            byte B = oParameter.ToColor().B;
+                            byte A = oParameter.ToColor().A;
+
+                            writer.Write(R);
+                            writer.Write(G);
+                            writer.Write(B);
+                            writer.Write(A);
+
+                            continue;
+                        }
                     }
                 }
             }
-
-            oStream.Close();
+            finally
+            {
+                oStream.Close();
+            }
         }
 
         /// <summary>

@@ -169,10 +169,6 @@ namespace XmlExplorer.gui.components.assetviewers
             }
         }
 
-        /// <summary>
-        /// Unlike the other draw methods, the parent's Location offset is added to the size here
-        /// and not to the position.
-        /// </summary>
         public void DrawEventSenderButton(Asset oAsset)
         {
             AssetParameter xpos = oAsset.GetParameter("button_position");
@@ -186,15 +182,15 @@ namespace XmlExplorer.gui.components.assetviewers
 
             if (xpos.ToVector() != null)
             {
-                x = (int)(xpos.ToVector()[0] * oAsset.oParent.Width);
-                y = (int)(xpos.ToVector()[1] * oAsset.oParent.Height);
+                x = (int)(xpos.ToVector()[0] * oAsset.oParent.Width) + oAsset.oParent.Location.X;
+                y = (int)(xpos.ToVector()[1] * oAsset.oParent.Height) - oAsset.oParent.Location.Y;
             }
             else
                 oAsset.ShowError(xpos);
             if (xsize.ToVector() != null)
             {
-                width = (int)(xsize.ToVector()[0] * oAsset.oParent.Width) + oAsset.oParent.Location.X;
-                height = (int)(xsize.ToVector()[1] * oAsset.oParent.Height) - oAsset.oParent.Location.Y;
+                width = (int)(xsize.ToVector()[0] * oAsset.oParent.Width);
+                height = (int)(xsize.ToVector()[1] * oAsset.oParent.Height);
             }
             else
                 oAsset.ShowError(xsize);
@@ -218,6 +214,9 @@ namespace XmlExplorer.gui.components.assetviewers
             format.Alignment = StringAlignment.Center;
             format.LineAlignment = StringAlignment.Center;
             DrawText(text, fnt, brush, rectangle, format);
+            fnt.Dispose();
+            brush.Dispose();
+            format.Dispose();
 
         }
 
@@ -277,6 +276,9 @@ namespace XmlExplorer.gui.components.assetviewers
             format.Alignment = StringAlignment.Center;
             format.LineAlignment = StringAlignment.Center;
             DrawText(text, fnt, brush, rectangle, format);
+            fnt.Dispose();
+            brush.Dispose();
+            format.Dispose();
         }
 
         /// <summary>
@@ -395,6 +397,9 @@ namespace XmlExplorer.gui.components.assetviewers
             format.LineAlignment = StringAlignment.Center;
             DrawText(text, fnt, brush, rectangle, format);
             DrawText(textchoice0, fnt, brush, rectangle2, format);
+            fnt.Dispose();
+            brush.Dispose();
+            format.Dispose();
         }
 
         public void DrawTextLabelInstance(Asset oAsset)
@@ -415,9 +420,9 @@ namespace XmlExplorer.gui.components.assetviewers
 
             // **** GET STRING ****
             Int32 iNbStrings = Int32.Parse(oAsset.GetParameter("string_count").sValue);
-            // Each pass overwrites text, so only the last string, string_N, is shown.
+            // The strings are shown one per line.
             for (int i = 1; i <= iNbStrings; ++i)
-                text = oAsset.GetParameter("string_" + i).sValue;
+                text += (i > 1 ? "\n" : "") + oAsset.GetParameter("string_" + i).sValue;
 
             string alignment = oAsset.GetParameter("alignment").sValue;
             Font fnt = new Font("Arial", 10);
@@ -448,6 +453,9 @@ namespace XmlExplorer.gui.components.assetviewers
 
             format.LineAlignment = StringAlignment.Center;
             DrawText(text, fnt, brush, rectangle, format);
+            fnt.Dispose();
+            brush.Dispose();
+            format.Dispose();
         }
 
         /// <summary>
@@ -638,12 +646,13 @@ namespace XmlExplorer.gui.components.assetviewers
                     marginX, m_oScreenSize.Height);
                 e.Graphics.FillRectangle(safeFrameBrush, 0, m_oScreenSize.Height - marginY,
                     m_oScreenSize.Width, marginY);
+                safeFrameBrush.Dispose();
             }
 
             // Draw grid
             if (XmlExplorer.GetInstance().checkBox_ShowGrid.Checked)
             {
-                Pen grid = new Pen(new SolidBrush(Color.FromArgb(127, 0, 255, 34)));
+                Pen grid = new Pen(Color.FromArgb(127, 0, 255, 34));
                 // Only multiples of 10 draw, giving nine vertical and nine horizontal lines at
                 // 10%, 20%, ... 90% of the screen size.
                 for (float i = 1; i < 100; ++i)
@@ -654,6 +663,7 @@ namespace XmlExplorer.gui.components.assetviewers
                         e.Graphics.DrawLine(grid, 0, (i / 100) * m_oScreenSize.Height, m_oScreenSize.Width, (i / 100) * m_oScreenSize.Height);
                     }
                 }
+                grid.Dispose();
             }
         }
 

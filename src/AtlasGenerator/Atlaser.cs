@@ -91,6 +91,10 @@ namespace AtlasGenerator
 
         public void Clear()
         {
+            foreach (Texture oTexture in m_oTextureList)
+            {
+                oTexture.oBitmap.Dispose();
+            }
             m_oTextureList.Clear();
             m_oAssetList.Clear();
         }
@@ -203,15 +207,12 @@ namespace AtlasGenerator
             foreach (Texture oTexture in m_oTextureList)
             {
                 int iPackableWidth = 0;
-                // A side one pixel short of or one pixel over the max size would overflow with the
-                // border added, so the border is dropped; e.g. width 1024 packs as 1023 while
-                // width 100 packs as 101.
+                // A side one pixel short of or one pixel over the max size with the border added
+                // drops the border; e.g. width 1024 packs as 1024 while width 100 packs as 101.
+                // CanPackAll uses the same rule, so its result matches what is packed here.
                 if (Math.Abs((oTexture.iWidth + m_iBorderWidth) - m_iMaxSize) == m_iBorderWidth) //if it is just one pixel to large, remove all border
                 {
-                    // Height keeps its own size here rather than subtracting one, so width and
-                    // height are not treated alike; CanPackAll uses the same rule, so its result
-                    // matches what is packed here.
-                    iPackableWidth = oTexture.iWidth - 1;
+                    iPackableWidth = oTexture.iWidth;
                 }
                 else
                 {
@@ -264,11 +265,20 @@ namespace AtlasGenerator
                 }
             }
 
+            // What is left fits not even an empty atlas of the largest size: fail rather than
+            // write an empty atlas and leave those textures out.
+            if (bPopTextures && oTexturesToPop.Count == 0)
+            {
+                oBitmap.Dispose();
+                throw new OutOfSpaceException(m_oTextureList[0].sName + " is larger than a " + iWidth + " x " + iHeight + " atlas");
+            }
+
             // Removal is deferred because the list cannot change while the loop above enumerates
             // it.
             foreach (Texture oTexture in oTexturesToPop)
             {
                 m_oTextureList.Remove(oTexture);
+                oTexture.oBitmap.Dispose();
             }
 
             string sFileName = FileSystem.Instance.GetFileName(sDirectory + sAtlasName);
@@ -282,6 +292,7 @@ namespace AtlasGenerator
                 File.Delete(sFileName);
             }
             oBitmap.Save(sFileName);
+            oBitmap.Dispose();
         }
 
         /// <summary>
@@ -297,7 +308,7 @@ namespace AtlasGenerator
                 int iPackableWidth = 0;
                 if (Math.Abs((oTexture.iWidth + m_iBorderWidth) - m_iMaxSize) == m_iBorderWidth) //if it is just one pixel to large, remove all border
                 {
-                    iPackableWidth = oTexture.iWidth - 1;
+                    iPackableWidth = oTexture.iWidth;
                 }
                 else
                 {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Nuclex.Game.Packing;
 using XmlExplorer;
 using XmlExplorer.asset;
 
@@ -21,7 +22,15 @@ namespace AtlasGenerator
 
             Atlaser oAtlaser = new Atlaser();
             oAtlaser.LoadTextures(args[0]);
-            oAtlaser.Create(args[0], args[1]);
+            try
+            {
+                oAtlaser.Create(args[0], args[1]);
+            }
+            catch (OutOfSpaceException oException)
+            {
+                Console.WriteLine(oException.Message);
+                return 1;
+            }
 
             AssetSet oAssetSet = new AssetSet();
             oAssetSet.sFileName = FileSystem.Instance.GetFileName(args[2]);

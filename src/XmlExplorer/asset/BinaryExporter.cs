@@ -47,32 +47,28 @@ namespace XmlExplorer.asset
                         {
                             // A value that fails to parse or is out of range throws here, leaving a
                             // partly written file.
-                            byte uint8TmpValue = byte.Parse(oParameter.sValue);
-                            writer.Write(uint8TmpValue);
+                            writer.Write(byte.Parse(oParameter.sValue));
 
                             continue;
                         }
 
                         if (oParameter.sType == "uint32")
                         {
-                            uint uint32TmpValue = uint.Parse(oParameter.sValue);
-                            writer.Write(uint32TmpValue);
+                            writer.Write(uint.Parse(oParameter.sValue));
 
                             continue;
                         }
 
                         if (oParameter.sType == "int32")
                         {
-                            int int32TmpValue = int.Parse(oParameter.sValue);
-                            writer.Write(int32TmpValue);
+                            writer.Write(int.Parse(oParameter.sValue));
 
                             continue;
                         }
 
                         if (oParameter.sType == "int16")
                         {
-                            short int16TmpValue = short.Parse(oParameter.sValue);
-                            writer.Write(int16TmpValue);
+                            writer.Write(short.Parse(oParameter.sValue));
 
                             continue;
                         }
@@ -81,8 +77,7 @@ namespace XmlExplorer.asset
                         {
                             // Accepts a comma as the decimal mark, so "1,5" and "1.5" both give 1.5
                             // whatever the current culture.
-                            float float32TmpValue = float.Parse(oParameter.sValue.Replace(",", "."), CultureInfo.InvariantCulture);
-                            writer.Write(float32TmpValue);
+                            writer.Write(float.Parse(oParameter.sValue.Replace(",", "."), CultureInfo.InvariantCulture));
 
                             continue;
                         }
@@ -113,8 +108,7 @@ namespace XmlExplorer.asset
 
                             for (int i = 0; i < stringLength; i++)
                             {
-                                byte byteTmpValue = System.Text.Encoding.Default.GetBytes(oParameter.sValue)[i];
-                                writer.Write(byteTmpValue);
+                                writer.Write(System.Text.Encoding.Default.GetBytes(oParameter.sValue)[i]);
                             }
 
                             continue;
@@ -209,8 +203,7 @@ namespace XmlExplorer.asset
 
             for (int i = 0; i < oString.Length; i++)
             {
-                byte uint8TmpValue = System.Text.Encoding.Default.GetBytes(oString)[i];
-                new BinaryWriter(oStream).Write(uint8TmpValue);
+                new BinaryWriter(oStream).Write(System.Text.Encoding.Default.GetBytes(oString)[i]);
             }
 
             return 4 + oString.Length;
@@ -234,8 +227,7 @@ namespace XmlExplorer.asset
 
         private static int WriteBoolean(bool bBoolean, Stream oStream)
         {
-            byte boolTmpValue = bBoolean ? (byte)1 : (byte)0;
-            new BinaryWriter(oStream).Write(boolTmpValue);
+            new BinaryWriter(oStream).Write(bBoolean ? (byte)1 : (byte)0);
             return 1;
         }
     }

@@ -245,13 +245,13 @@ namespace AtlasGenerator
 
                     }
 
-                    float fWidthScale = (float)oTexture.iWidth / (float)iWidth;
-                    float fHeightScale = (float)oTexture.iHeight / (float)iHeight;
-                    float fTexCoordX = (float)oPackedPoint.X / (float)iWidth;
+                    float fWidthScale = (float)oTexture.iWidth / iWidth;
+                    float fHeightScale = (float)oTexture.iHeight / iHeight;
+                    float fTexCoordX = (float)oPackedPoint.X / iWidth;
                     // Y is flipped because bitmap rows run top-down while texture coordinates run
                     // bottom-up; an image of height 64 at Y 0 in a 256-high atlas gets 1 - 0.25 -
                     // 0 = 0.75.
-                    float fTexCoordY = 1.0f - fHeightScale - ((float)oPackedPoint.Y / (float)iHeight);
+                    float fTexCoordY = 1.0f - fHeightScale - ((float)oPackedPoint.Y / iHeight);
 
                     Asset oAsset = Asset.CreatePictureAsset(oTexture.sName.ToUpper().Replace(".PNG", ""), sTempAtlasName, fTexCoordX, fTexCoordY, fWidthScale, fHeightScale);
                     m_oAssetList.Add(oAsset);

@@ -20,7 +20,7 @@ namespace XmlExplorer.asset
 		private List<Asset>			m_oChildrenList = new List<Asset>();
 
 		private string				m_sError = "";
-		private int					m_iErrorLevel = 0;
+		private AssetParameter.eErrorLevel	m_eErrorLevel = AssetParameter.eErrorLevel.E_SEVERE;
 		
 		public Asset()
 		{
@@ -228,8 +228,8 @@ namespace XmlExplorer.asset
 		}
 
 		/// <summary>
-		/// Returns false on the first rule broken and records its message and level; level 0 is for
-		/// the atlas and translation rules, level 1 for possibly unused fonts and assets that may
+		/// Returns false on the first rule broken and records its message and level; E_SEVERE is for
+		/// the atlas and translation rules, E_WARNING for possibly unused fonts and assets that may
 		/// still be used from code. The error fields are not cleared when the asset passes.
 		/// </summary>
 		public bool IsOk()
@@ -240,7 +240,7 @@ namespace XmlExplorer.asset
 				if (!param.sValue.Contains("ATLAS"))
 				{
 					m_sError = "Picture asset not using atlas";
-					m_iErrorLevel = 0;
+					m_eErrorLevel = AssetParameter.eErrorLevel.E_SEVERE;
 					return false;
 				}
 			}
@@ -249,7 +249,7 @@ namespace XmlExplorer.asset
 				if (!sName.Contains("ATLAS"))
 				{
 					m_sError = "Textures should be in atlases";
-					m_iErrorLevel = 0;
+					m_eErrorLevel = AssetParameter.eErrorLevel.E_SEVERE;
 					return false;
 				}
 			}
@@ -295,7 +295,7 @@ namespace XmlExplorer.asset
 				if (!bUsed)
 				{
 					m_sError = "Font not used in xml. Please check in code if it is used.";
-					m_iErrorLevel = 1;
+					m_eErrorLevel = AssetParameter.eErrorLevel.E_WARNING;
 					return false;
 				}
 			}
@@ -306,7 +306,7 @@ namespace XmlExplorer.asset
 					if (oAssets.Count == 0)
 					{
 						m_sError = "Asset not used in xml. Please check in code if it is used.";
-						m_iErrorLevel = 1;
+						m_eErrorLevel = AssetParameter.eErrorLevel.E_WARNING;
 						return false;
 					}
 				}
@@ -320,7 +320,7 @@ namespace XmlExplorer.asset
 				if (oFromExcel != null && oFromExcel.sValue == "0" && oString1 != null && oString1.sValue != "")
 				{
 					m_sError = "All texts should be translated. To remove error, set an empty string.";
-					m_iErrorLevel = 0;
+					m_eErrorLevel = AssetParameter.eErrorLevel.E_SEVERE;
 					return false;
 				}
 			}
@@ -330,7 +330,7 @@ namespace XmlExplorer.asset
 				if (GetParameter("text_from_excel").sValue == "0" && GetParameter("button_text").sValue != "")
 				{
 					m_sError = "All texts should be translated. To remove error, set an empty string.";
-					m_iErrorLevel = 0;
+					m_eErrorLevel = AssetParameter.eErrorLevel.E_SEVERE;
 					return false;
 				}
 			}
@@ -345,7 +345,7 @@ namespace XmlExplorer.asset
 
 		public AssetParameter.eErrorLevel GetErrorLevel()
 		{
-			return ((AssetParameter.eErrorLevel)m_iErrorLevel);
+			return (m_eErrorLevel);
 		}
 
 		public void ShowError(AssetParameter oParameter)

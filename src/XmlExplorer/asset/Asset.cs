@@ -154,13 +154,13 @@ namespace XmlExplorer.asset
 		/// </summary>
 		public string				GetParentName()
 		{
-			AssetParameter oParent = GetParameter("parent_screen_id");
-			AssetParameter oParent2 = GetParameter("parent_id");
+			AssetParameter oParentScreenId = GetParameter("parent_screen_id");
+			AssetParameter oParentId = GetParameter("parent_id");
 
-			if (oParent != null)
-				return (oParent.sValue);
-			if (oParent2 != null)
-				return (oParent2.sValue);
+			if (oParentScreenId != null)
+				return (oParentScreenId.sValue);
+			if (oParentId != null)
+				return (oParentId.sValue);
 			return ("");
 		}
 		
@@ -370,9 +370,9 @@ namespace XmlExplorer.asset
 					// The image is loaded from disk on each call and disposed once measured, which
 					// releases its file.
 					Image image = Image.FromFile(FileSystem.Instance.GetFileName(oFileName.sValue));
-					long fBytes = image.Size.Height * image.Size.Width * 4;
+					long iBytes = image.Size.Height * image.Size.Width * 4;
 					image.Dispose();
-					return (fBytes);
+					return (iBytes);
 				}
 			}
 			else if (sType == "SoundAsset")
@@ -385,9 +385,9 @@ namespace XmlExplorer.asset
 				if (oFileName.sValue != "")
 				{
 					Image image = Image.FromFile(FileSystem.Instance.GetFileName(oFileName.sValue));
-					long fBytes = image.Size.Height * image.Size.Width * 4;
+					long iBytes = image.Size.Height * image.Size.Width * 4;
 					image.Dispose();
-					return (fBytes);
+					return (iBytes);
 				}
 			}
 			return (0);
@@ -519,7 +519,7 @@ namespace XmlExplorer.asset
 		{
 		}
 
-		private void Asset_MouseHover(object sender, EventArgs e)
+		private void Asset_MouseEnter(object sender, EventArgs e)
 		{
 		}
 
@@ -539,7 +539,7 @@ namespace XmlExplorer.asset
 			this.DragDrop += new System.Windows.Forms.DragEventHandler(this.Asset_DragDrop);
 			this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Asset_MouseDown);
 			this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.Asset_MouseUp);
-			this.MouseEnter += new System.EventHandler(this.Asset_MouseHover);
+			this.MouseEnter += new System.EventHandler(this.Asset_MouseEnter);
 			this.MouseLeave += new System.EventHandler(this.Asset_MouseLeave);
 			this.DragEnter += new System.Windows.Forms.DragEventHandler(this.Asset_DragEnter);
 			((System.ComponentModel.ISupportInitialize)(this)).EndInit();

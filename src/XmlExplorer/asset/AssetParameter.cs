@@ -130,16 +130,16 @@ namespace XmlExplorer.asset
 			string[] xyzw = sValue.Split(';');
 			if (sType == "color" && xyzw.Length == 4)
 			{
-				float[] argb = new float[4];
+				float[] rgba = new float[4];
 				// Parsing with fr-FR makes the ',' separator work whatever the current culture.
-				argb[0] = float.Parse(xyzw[0].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
-				argb[1] = float.Parse(xyzw[1].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
-				argb[2] = float.Parse(xyzw[2].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
-				argb[3] = float.Parse(xyzw[3].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
-				int R = (int)(argb[0] * 255);
-				int G = (int)(argb[1] * 255);
-				int B = (int)(argb[2] * 255);
-				int A = (int)(argb[3] * 255);
+				rgba[0] = float.Parse(xyzw[0].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
+				rgba[1] = float.Parse(xyzw[1].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
+				rgba[2] = float.Parse(xyzw[2].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
+				rgba[3] = float.Parse(xyzw[3].Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);
+				int R = (int)(rgba[0] * 255);
+				int G = (int)(rgba[1] * 255);
+				int B = (int)(rgba[2] * 255);
+				int A = (int)(rgba[3] * 255);
 				System.Diagnostics.Debug.WriteLine("Color [" + sName + "] : " + A + " " + R + " " + G + " " + B);
 				// Color.FromArgb throws if a component falls outside 0 to 255.
 				return (Color.FromArgb(A, R, G, B));

@@ -42,7 +42,7 @@ namespace XmlExplorer.gui.components.assetviewers
         /// </summary>
         /// <param name="oAsset">Asset</param>
         /// <returns>absolute right position of the asset as a Point</returns>
-        private Point SetLocationFromParent(Asset oAsset, Point oAssetLocation)
+        private Point GetLocationFromParent(Asset oAsset, Point oAssetLocation)
         {
             // Walks up the parent chain, adding each ancestor's Location. For example, an asset at
             // (10,5) in a parent at (100,50), itself in a root at (0,0), ends at (110,55). The
@@ -51,7 +51,7 @@ namespace XmlExplorer.gui.components.assetviewers
             {
                 oAssetLocation.X += oAsset.oParent.Location.X;
                 oAssetLocation.Y += oAsset.oParent.Location.Y;
-                oAssetLocation = this.SetLocationFromParent(oAsset.oParent, oAssetLocation);
+                oAssetLocation = this.GetLocationFromParent(oAsset.oParent, oAssetLocation);
             }
             return oAssetLocation;
         }
@@ -463,7 +463,7 @@ namespace XmlExplorer.gui.components.assetviewers
         /// </summary>
         public void DrawSimpleAsset(Asset oAsset)
         {
-            Asset oTmp;
+            Asset oOriginalParent;
 
             if (oAsset.sType == "ContainerInstance")
             {
@@ -474,7 +474,7 @@ namespace XmlExplorer.gui.components.assetviewers
                 // Assets without a parent are drawn against the root for this call only. The
                 // original parent is saved here and restored afterwards, so the tree is left
                 // unchanged.
-                oTmp = oAsset.oParent;
+                oOriginalParent = oAsset.oParent;
                 if (oAsset.oParent == null)
                     oAsset.oParent = m_oParentAsset;
 
@@ -508,7 +508,7 @@ namespace XmlExplorer.gui.components.assetviewers
                 }
 
                 // The parent is restored before borders are drawn.
-                oAsset.oParent = oTmp;
+                oAsset.oParent = oOriginalParent;
                 oAsset.BringToFront();
                 // Borders are drawn after the asset so they sit on top of its picture.
                 if ( XmlExplorer.GetInstance().checkBox_ShowBorders.Checked )

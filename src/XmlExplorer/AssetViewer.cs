@@ -99,7 +99,6 @@ namespace XmlExplorer {
 				return null;
 
 			//Get Parameter
-			AssetParameter fileParameter = oAsset.GetParameter("file");
 			// Values may be stored with a comma as decimal separator; replacing it lets the
 			// invariant culture parse them. A missing u, v, width or height parameter throws here
 			// instead of returning null.

@@ -71,7 +71,6 @@ namespace XmlExplorer.asset
 			if (oPictureAsset == null)
 				return (null);
 			
-			AssetParameter oFile = oPictureAsset.GetParameter("file");
 			// Values are stored with '.' and parsed with fr-FR after swapping to ',', whatever the
 			// current culture. A missing u, v, width or height parameter throws here.
 			float u = float.Parse(oPictureAsset.GetParameter("u").sValue.Replace(".", ","), new System.Globalization.CultureInfo("fr-FR").NumberFormat);

@@ -28,7 +28,7 @@ static class TestSupport
         AssetManager.getInstance().GetAssetSets().Clear();
     }
 
-    public static string P(string sName, string sType, string sValue)
+    public static string ParameterXml(string sName, string sType, string sValue)
     {
         string[] sParts = sValue.Split(';');
         string sAttributes = "value=\"" + sValue + "\"";
@@ -40,10 +40,10 @@ static class TestSupport
         return "<parameter name=\"" + sName + "\" type=\"" + sType + "\" " + sAttributes + "/>";
     }
 
-    public static string A(string sType, string sName, params string[] sParameters)
+    public static string AssetXml(string sType, string sName, params string[] sParameters)
     {
-        return "<asset><type_infos>" + P("type", "string", sType) + "</type_infos><object_infos>" + P("object_name", "string", sName)
-            + P("object_id", "uint32", "0") + "</object_infos><parameters>" + string.Concat(sParameters) + "</parameters></asset>\n";
+        return "<asset><type_infos>" + ParameterXml("type", "string", sType) + "</type_infos><object_infos>" + ParameterXml("object_name", "string", sName)
+            + ParameterXml("object_id", "uint32", "0") + "</object_infos><parameters>" + string.Concat(sParameters) + "</parameters></asset>\n";
     }
 
     public static Bitmap Filled(int iWidth, int iHeight, Color oColor)
@@ -81,23 +81,23 @@ static class TestSupport
             for (int i = 0; i < 800; ++i) oWriter.Write((byte)(i % 16 * 16));
         }
 
-        string sScreen = P("parent_screen_id", "string", "SCREEN_MAIN");
+        string sScreen = ParameterXml("parent_screen_id", "string", "SCREEN_MAIN");
         File.WriteAllText(Path.Combine(sFolder, "menu.xml"), "<?xml version=\"1.0\" encoding=\"ISO-8859-1\"?>\n<assets><version major=\"1\" minor=\"0\"/>\n"
-            + A("TextureAsset", "ATLAS_TEST_ASSET", P("texture_id", "string", "ATLAS_TEST"), P("file", "string", "atlas.png"), P("pool_allocator_group", "int32", "2"))
-            + A("PictureAsset", "PIC_RED", P("texture_id", "string", "ATLAS_TEST"), P("u", "float32", "0"), P("v", "float32", "0.5"), P("width", "float32", "0.5"), P("height", "float32", "0.5"))
-            + A("PictureAsset", "PIC_YELLOW", P("texture_id", "string", "ATLAS_TEST"), P("u", "float32", "0.5"), P("v", "float32", "0"), P("width", "float32", "0.5"), P("height", "float32", "0.5"))
-            + A("PictureAsset", "PIC_UNUSED", P("texture_id", "string", "ATLAS_TEST"), P("u", "float32", "0.5"), P("v", "float32", "0.5"), P("width", "float32", "0.5"), P("height", "float32", "0.5"))
-            + A("PictureAsset", "PIC_NOATLAS", P("texture_id", "string", "TEX_OTHER"), P("u", "float32", "0"), P("v", "float32", "0"), P("width", "float32", "1"), P("height", "float32", "1"))
-            + A("FontAsset", "FONT_MAIN", P("font_id", "string", "FONT_MAIN_ID"), P("font_png", "string", "font.png"))
-            + A("SoundAsset", "SND_CLICK", P("filename", "string", "click.wav"))
-            + A("ButtonStyle", "button_style_A", P("texture_up", "string", "PIC_YELLOW"), P("texture_stretch", "string", "STRETCHED"))
-            + A("MenuScreen", "SCREEN_MAIN")
-            + A("PictureInstance", "PI_RED", sScreen, P("picture_id", "string", "PIC_RED"), P("picture_position", "vector2", "0.1;0.6"), P("picture_size", "vector2", "0.2;0.2"), P("picture_style", "string", "STRETCHED"))
-            + A("ButtonInstance", "BTN_STYLE", sScreen, P("position", "vector2", "0.7;0.6"), P("size", "vector2", "0.25;0.1"), P("text", "string", "Play"), P("style", "string", "button_style_A"))
-            + A("TextLabelInstance", "LBL_TITLE", sScreen, P("label_position", "vector2", "0.3;0.85"), P("label_size", "vector2", "0.4;0.1"), P("string_count", "int32", "1"),
-                P("string_1", "string", "Main menu"), P("alignment", "string", "center"), P("label_color", "color", "0;0;0;1"), P("label_font", "string", "FONT_MAIN_ID"), P("text_from_excel", "bool", "1"))
-            + A("ContainerInstance", "CONT_BOX", sScreen, P("container_position", "vector2", "0.5;0.5"), P("container_size", "vector2", "0.5;0.5"))
-            + A("PictureInstance", "PI_IN_BOX", P("parent_id", "string", "CONT_BOX"), P("picture_id", "string", "PIC_RED"), P("picture_position", "vector2", "0.1;0.1"), P("picture_size", "vector2", "0.5;0.5"), P("picture_style", "string", "STRETCHED"))
+            + AssetXml("TextureAsset", "ATLAS_TEST_ASSET", ParameterXml("texture_id", "string", "ATLAS_TEST"), ParameterXml("file", "string", "atlas.png"), ParameterXml("pool_allocator_group", "int32", "2"))
+            + AssetXml("PictureAsset", "PIC_RED", ParameterXml("texture_id", "string", "ATLAS_TEST"), ParameterXml("u", "float32", "0"), ParameterXml("v", "float32", "0.5"), ParameterXml("width", "float32", "0.5"), ParameterXml("height", "float32", "0.5"))
+            + AssetXml("PictureAsset", "PIC_YELLOW", ParameterXml("texture_id", "string", "ATLAS_TEST"), ParameterXml("u", "float32", "0.5"), ParameterXml("v", "float32", "0"), ParameterXml("width", "float32", "0.5"), ParameterXml("height", "float32", "0.5"))
+            + AssetXml("PictureAsset", "PIC_UNUSED", ParameterXml("texture_id", "string", "ATLAS_TEST"), ParameterXml("u", "float32", "0.5"), ParameterXml("v", "float32", "0.5"), ParameterXml("width", "float32", "0.5"), ParameterXml("height", "float32", "0.5"))
+            + AssetXml("PictureAsset", "PIC_NOATLAS", ParameterXml("texture_id", "string", "TEX_OTHER"), ParameterXml("u", "float32", "0"), ParameterXml("v", "float32", "0"), ParameterXml("width", "float32", "1"), ParameterXml("height", "float32", "1"))
+            + AssetXml("FontAsset", "FONT_MAIN", ParameterXml("font_id", "string", "FONT_MAIN_ID"), ParameterXml("font_png", "string", "font.png"))
+            + AssetXml("SoundAsset", "SND_CLICK", ParameterXml("filename", "string", "click.wav"))
+            + AssetXml("ButtonStyle", "button_style_A", ParameterXml("texture_up", "string", "PIC_YELLOW"), ParameterXml("texture_stretch", "string", "STRETCHED"))
+            + AssetXml("MenuScreen", "SCREEN_MAIN")
+            + AssetXml("PictureInstance", "PI_RED", sScreen, ParameterXml("picture_id", "string", "PIC_RED"), ParameterXml("picture_position", "vector2", "0.1;0.6"), ParameterXml("picture_size", "vector2", "0.2;0.2"), ParameterXml("picture_style", "string", "STRETCHED"))
+            + AssetXml("ButtonInstance", "BTN_STYLE", sScreen, ParameterXml("position", "vector2", "0.7;0.6"), ParameterXml("size", "vector2", "0.25;0.1"), ParameterXml("text", "string", "Play"), ParameterXml("style", "string", "button_style_A"))
+            + AssetXml("TextLabelInstance", "LBL_TITLE", sScreen, ParameterXml("label_position", "vector2", "0.3;0.85"), ParameterXml("label_size", "vector2", "0.4;0.1"), ParameterXml("string_count", "int32", "1"),
+                ParameterXml("string_1", "string", "Main menu"), ParameterXml("alignment", "string", "center"), ParameterXml("label_color", "color", "0;0;0;1"), ParameterXml("label_font", "string", "FONT_MAIN_ID"), ParameterXml("text_from_excel", "bool", "1"))
+            + AssetXml("ContainerInstance", "CONT_BOX", sScreen, ParameterXml("container_position", "vector2", "0.5;0.5"), ParameterXml("container_size", "vector2", "0.5;0.5"))
+            + AssetXml("PictureInstance", "PI_IN_BOX", ParameterXml("parent_id", "string", "CONT_BOX"), ParameterXml("picture_id", "string", "PIC_RED"), ParameterXml("picture_position", "vector2", "0.1;0.1"), ParameterXml("picture_size", "vector2", "0.5;0.5"), ParameterXml("picture_style", "string", "STRETCHED"))
             + "</assets>\n");
         return Path.Combine(sFolder, "menu.xml");
     }

@@ -56,8 +56,8 @@ public class ViewerTests
 
         // a background shows its front picture over its back one, and nothing of it stays behind the next preview
         string sBackground = Path.Combine(Path.GetDirectoryName(AssetManager.getInstance().GetAssetSets()[0].sFileName), "back.xml");
-        File.WriteAllText(sBackground, "<assets><version major=\"1\" minor=\"0\"/>" + TestSupport.A("BackgroundInstance", "BG_MENU",
-            TestSupport.P("picture_front_id", "string", "PIC_RED"), TestSupport.P("picture_back_id", "string", "PIC_YELLOW")) + "</assets>");
+        File.WriteAllText(sBackground, "<assets><version major=\"1\" minor=\"0\"/>" + TestSupport.AssetXml("BackgroundInstance", "BG_MENU",
+            TestSupport.ParameterXml("picture_front_id", "string", "PIC_RED"), TestSupport.ParameterXml("picture_back_id", "string", "PIC_YELLOW")) + "</assets>");
         oWindow.OpenFiles(new string[] { sBackground });
         TestSupport.Select(oWindow, "BG_MENU");
         Assert.Equal(Color.Red.ToArgb(), ((Bitmap)oBox.Image).GetPixel(5, 5).ToArgb());

@@ -117,39 +117,27 @@ namespace XmlExplorer.asset
                         if (oParameter.sType == "vector2")
                         {
                             // Components are written as 4-byte floats in index order.
-                            float value1 = oParameter.ToVector()[0];
-                            float value2 = oParameter.ToVector()[1];
-
-                            writer.Write(value1);
-                            writer.Write(value2);
+                            writer.Write(oParameter.ToVector()[0]);
+                            writer.Write(oParameter.ToVector()[1]);
 
                             continue;
                         }
 
                         if (oParameter.sType == "vector3")
                         {
-                            float value1 = oParameter.ToVector()[0];
-                            float value2 = oParameter.ToVector()[1];
-                            float value3 = oParameter.ToVector()[2];
-
-                            writer.Write(value1);
-                            writer.Write(value2);
-                            writer.Write(value3);
+                            writer.Write(oParameter.ToVector()[0]);
+                            writer.Write(oParameter.ToVector()[1]);
+                            writer.Write(oParameter.ToVector()[2]);
 
                             continue;
                         }
 
                         if (oParameter.sType == "vector4")
                         {
-                            float value1 = oParameter.ToVector()[0];
-                            float value2 = oParameter.ToVector()[1];
-                            float value3 = oParameter.ToVector()[2];
-                            float value4 = oParameter.ToVector()[3];
-
-                            writer.Write(value1);
-                            writer.Write(value2);
-                            writer.Write(value3);
-                            writer.Write(value4);
+                            writer.Write(oParameter.ToVector()[0]);
+                            writer.Write(oParameter.ToVector()[1]);
+                            writer.Write(oParameter.ToVector()[2]);
+                            writer.Write(oParameter.ToVector()[3]);
 
                             continue;
                         }
@@ -158,15 +146,10 @@ namespace XmlExplorer.asset
                         {
 
                             // A color takes four bytes in R, G, B, A order.
-                            byte R = oParameter.ToColor().R;
-                            byte G = oParameter.ToColor().G;
-                            byte B = oParameter.ToColor().B;
-                            byte A = oParameter.ToColor().A;
-
-                            writer.Write(R);
-                            writer.Write(G);
-                            writer.Write(B);
-                            writer.Write(A);
+                            writer.Write(oParameter.ToColor().R);
+                            writer.Write(oParameter.ToColor().G);
+                            writer.Write(oParameter.ToColor().B);
+                            writer.Write(oParameter.ToColor().A);
 
                             continue;
                         }

@@ -88,8 +88,7 @@ namespace XmlExplorer {
 			// 256 px high image with cropY 16 and cropHeight 32 is cut from row 256 - 32 - 16 =
 			// 208.
 			Rectangle rect = new Rectangle(cropX, bitmap.Height - cropHeight - cropY, cropWidth, cropHeight);
-			Bitmap cropped = bitmap.Clone(rect, bitmap.PixelFormat);
-			return cropped;
+			return bitmap.Clone(rect, bitmap.PixelFormat);
 		}
 
 		public Bitmap GetTexture(string sPictureId) {

@@ -60,7 +60,7 @@ namespace XmlExplorer
             }
 
             int iSelectedIndex = lstAssets.SelectedIndices[0];
-            m_oSelectedAsset = m_oAssetList.ToArray()[iSelectedIndex];
+            m_oSelectedAsset = m_oAssetList[iSelectedIndex];
             m_oAssetEditor.SetAsset(m_oSelectedAsset);
         }
 
@@ -72,7 +72,7 @@ namespace XmlExplorer
             }
 
             int iSelectedIndex = lstAssets.SelectedIndices[0];
-            m_oSelectedAsset = m_oAssetList.ToArray()[iSelectedIndex];
+            m_oSelectedAsset = m_oAssetList[iSelectedIndex];
 
             DependencyViewer oDependencyViewer = new DependencyViewer();
 

@@ -58,8 +58,7 @@ namespace XmlExplorer.asset
 			// atlas, cropY 64 and cropHeight 32 start the rectangle at y 160. Clone throws if the
 			// rectangle leaves the bitmap.
 			Rectangle rect = new Rectangle(cropX, bitmap.Height - cropHeight - cropY, cropWidth, cropHeight);
-			Bitmap cropped = bitmap.Clone(rect, bitmap.PixelFormat);
-			return cropped;
+			return bitmap.Clone(rect, bitmap.PixelFormat);
 		}
 
 		/// <summary>
